@@ -262,6 +262,8 @@ public class Player : MonoBehaviour
 			
 			// Extend air
 			AddAir(120);
+			
+			GiveZeusBolt();
 		}
 		else
 		{

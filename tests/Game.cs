@@ -24,6 +24,47 @@ static class Game
 		return GUI.drawn.Any(d => d.text == text);
 	}
 
+	public static Key Key(int type)
+	{
+		return UnityEngine.Object.FindObjectsOfType<Key>().First(k => k.keyType == type);
+	}
+
+	public static Prison Prison(int type)
+	{
+		return UnityEngine.Object.FindObjectsOfType<Prison>().FirstOrDefault(p => p.keyType == type);
+	}
+
+	// As a tester drags the player there: away first, so that a touch begins
+	public static void Visit(Vector3 position)
+	{
+		player.transform.position = new Vector3(0, 80, 0);
+		Program.Run("wait 1");
+		player.transform.position = position;
+		Program.Run("wait 1");
+	}
+
+	// Brings a god all the keys that its prison still needs
+	public static void Free(int type)
+	{
+		Prison prison = Prison(type);
+		for (int locks = prison.locks; locks > 0; locks--)
+		{
+			Visit(Key(type).transform.position);
+			Visit(prison.transform.position);
+		}
+	}
+
+	// Puts the player facing a wall of the first building, that far in front of it
+	public static GameObject FaceWall(float distance)
+	{
+		Transform building = UnityEngine.Object.FindObjectOfType<BuildingFactory>().buildings[0].transform;
+		BoxCollider wall = UnityEngine.Object.FindObjectsOfType<BoxCollider>().First(c => c.transform.parent == building && c.name.StartsWith("Wall") && c.transform.localRotation.w > 0.99f);
+		Bounds bounds = wall.bounds;
+		player.heading = 0;
+		player.transform.position = new Vector3(bounds.center.x, bounds.center.y - 1, bounds.min.z - distance);
+		return wall.gameObject;
+	}
+
 	// A click in the middle of what the last frame drew with that text
 	public static void Click(string text)
 	{

@@ -88,6 +88,7 @@ public class StartTests
 		player.transform.position = new Vector3(100, 28, 0);
 		Program.Run("wait 1");
 		Assert.True(RenderSettings.fogDensity > 0.04f);
+		Assert.True(player.rigidbody.velocity.x < 0);
 
 		player.airTime = 0.05f;
 		Program.Run("wait 3");

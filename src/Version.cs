@@ -1,5 +1,5 @@
 public static class Version
 {
 	public const string versionString = "Version 1.0";
-	public const string versionName = "Beneath";
+	public const string versionName = "Release";
 }

@@ -29,9 +29,9 @@ namespace UnityEngine
 		protected Bounds WorldBounds(Bounds local)
 		{
 			Vector3 min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue), max = -min;
+			Vector3 e = local.size * 0.5f;
 			for (int i = 0; i < 8; i++)
 			{
-				Vector3 e = local.size * 0.5f;
 				Vector3 corner = local.center + new Vector3((i & 1) == 0 ? -e.x : e.x, (i & 2) == 0 ? -e.y : e.y, (i & 4) == 0 ? -e.z : e.z);
 				Vector3 p = transform.position + transform.rotation * corner;
 				min = new Vector3(Math.Min(min.x, p.x), Math.Min(min.y, p.y), Math.Min(min.z, p.z));

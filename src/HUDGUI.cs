@@ -110,8 +110,7 @@ public class HUDGUI : MonoBehaviour
 		
 		if (!player.gameIsOver && !player.gameIsWon)
 		{
-			if (GUI.Button (new Rect (point.x, point.y - 75, 75, 75), pauseIcon) ||
-				Input.GetKeyDown (KeyCode.P))
+			if (GUI.Button (new Rect (point.x, point.y - 75, 75, 75), pauseIcon))
 			{
 				isPaused = !isPaused;
 				

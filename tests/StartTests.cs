@@ -110,14 +110,15 @@ public class StartTests
 		Assert.True(Game.Shows("04:59"));
 
 		Program.Run("hold P 1");
+		Assert.True(Game.Shows("Paused"));
 		Program.Run("wait 1");
 		float air = player.airTime;
 		Program.Run("wait 30");
 		Assert.True(Game.Shows("Paused"));
 		Assert.Equal(air, player.airTime);
 		Program.Run("hold P 1");
-		Program.Run("wait 1");
 		Assert.False(Game.Shows("Paused"));
+		Program.Run("wait 1");
 		Assert.True(player.airTime < air);
 
 		Game.Click("Pause");

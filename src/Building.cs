@@ -51,6 +51,7 @@ public class Building : MonoBehaviour
                     // X, minX side
                     GenerateRoof(i, minX, minX + trim - 1, minZ, maxZ);
                     minX += trim;
+                    width -= trim;
                 }
 
                 if (width > 3 && Random.value < 0.06f)
@@ -69,6 +70,7 @@ public class Building : MonoBehaviour
                     // Z, minZ side
                     GenerateRoof(i, minX, maxX, minZ, minZ + trim - 1);
                     minZ += trim;
+                    depth -= trim;
                 }
                 
                 if (depth > 3 && Random.value < 0.06f)

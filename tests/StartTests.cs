@@ -28,6 +28,8 @@ public class StartTests
 	[Fact]
 	public void TheCityIsBuilt()
 	{
+		// This seed gives a city with stories trimmed on both X sides and on both Z sides at once
+		Random.InitState(113);
 		Game.StartPlayfield();
 		List<Building> buildings = Object.FindObjectOfType<BuildingFactory>().buildings;
 		Assert.Equal(21, buildings.Count);
@@ -50,6 +52,8 @@ public class StartTests
 			Assert.Equal(4 * stories, names.Count(n => n == "Corner(Clone)"));
 			Assert.Contains(names, n => n.StartsWith("Wall"));
 		}
+		// The trims leave each floor at least 3 units a side
+		Assert.DoesNotContain(Object.FindObjectsOfType<MeshFilter>(), m => m.gameObject.name.EndsWith(" Floor") && (m.mesh.vertices[2].x - m.mesh.vertices[0].x < 6 || m.mesh.vertices[2].z - m.mesh.vertices[0].z < 6));
 		Assert.Equal(new[] { 1, 2, 3, 4, 5 }, Object.FindObjectsOfType<Prison>().Select(p => p.keyType).OrderBy(t => t));
 	}
 

@@ -186,6 +186,8 @@ namespace UnityEngine
 		// max left out; min when max <= min
 		public static int Range(int min, int max) { return max <= min ? min : random.Next(min, max); }
 
+		public static void InitState(int seed) { random = new System.Random(seed); }
+
 		public static float value { get { return (float)random.NextDouble(); } }
 
 		public static Vector2 insideUnitCircle

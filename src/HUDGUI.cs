@@ -17,7 +17,8 @@ public class HUDGUI : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-	
+		// Not paused, also when the last city was left paused
+		Time.timeScale = 1;
 	}
 	
 	// Update is called once per frame

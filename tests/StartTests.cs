@@ -155,6 +155,7 @@ public class StartTests
 	{
 		Game.StartPlayfield();
 		Building building = Object.FindObjectOfType<BuildingFactory>().buildings[0];
+		Program.Run("hold P 1");
 		Program.Run("hold Escape 1");
 		Program.Run("wait 1");
 		Assert.True(Game.Shows("City Beneath the Surface"));
@@ -165,5 +166,7 @@ public class StartTests
 		Assert.True(building == null);
 		Assert.Equal(21, Object.FindObjectOfType<BuildingFactory>().buildings.Count);
 		Assert.NotNull(Game.player);
+		Program.Run("wait 30");
+		Assert.True(Game.player.airTime < 300);
 	}
 }

@@ -7,12 +7,12 @@ public class Key : MonoBehaviour
 
 	void OnTriggerEnter(Collider other)
 	{
-		Player item = other.GetComponent<Player>();
-		if (item != null)
+		Player player = other.GetComponent<Player>();
+		if (player != null)
 		{
-			if (item.currentKey == 0)
+			if (player.currentKey == 0)
 			{
-				item.PickupKey(keyType);
+				player.PickupKey(keyType);
 				Destroy(gameObject);
 				AudioSource.PlayClipAtPoint(collectSound, transform.position);
 			}

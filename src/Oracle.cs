@@ -21,10 +21,10 @@ public class Oracle : MonoBehaviour
 	
 	void OnTriggerEnter(Collider other)
 	{
-		Player item = other.GetComponent<Player>();
-		if (item != null)
+		Player player = other.GetComponent<Player>();
+		if (player != null)
 		{
-			item.GiveOracleInsight();
+			player.GiveOracleInsight();
 			AudioSource.PlayClipAtPoint(collectSound, transform.position);
 			collider.enabled = false;
 			renderer.enabled = false;

@@ -10,8 +10,8 @@ public class Prison : MonoBehaviour
 	
 	void OnTriggerEnter(Collider other)
 	{
-		Player prisoner = other.GetComponent<Player>();
-		if (prisoner != null)
+		Player player = other.GetComponent<Player>();
+		if (player != null)
 		{
 			if (!wasWelcomed)
 			{
@@ -19,14 +19,14 @@ public class Prison : MonoBehaviour
 				Messenger.SetMessage(unlockMessages[locks]);
 				if (keyType < 4)
 				{
-					prisoner.AddAir(120);
+					player.AddAir(120);
 				}
 				wasWelcomed = true;
 			}
-			if (prisoner.currentKey == keyType)
+			if (player.currentKey == keyType)
 			{
 				// Give one point to the player
-				prisoner.DeliverKey();
+				player.DeliverKey();
 				
 				// Decrement counter
 				locks--;
@@ -37,7 +37,7 @@ public class Prison : MonoBehaviour
 				
 				if (locks == 0 && keyType != 5)
 				{
-					prisoner.GrantPower(keyType);
+					player.GrantPower(keyType);
 					Destroy (gameObject);
 				}
 			}

@@ -290,7 +290,7 @@ public class Building : MonoBehaviour
         float depth = (z2 - z1 + 1) * 2;
 
         // Draw the ceiling
-        Mesh floorMesh = new Mesh
+        Mesh ceilingMesh = new Mesh
         {
             vertices = new[]
             {
@@ -314,10 +314,10 @@ public class Building : MonoBehaviour
             }
         };
 
-        floorMesh.RecalculateBounds();
+        ceilingMesh.RecalculateBounds();
 
         // Create the mesh
-        CreateMeshGameObject(floorMesh, this.transform, material, "Story " + floorNumber + " Ceiling");
+        CreateMeshGameObject(ceilingMesh, this.transform, material, "Story " + floorNumber + " Ceiling");
     }
 
     private void GenerateCorner(int floorNumber, int x, int z, GameObject prefab)
@@ -348,11 +348,11 @@ public class Building : MonoBehaviour
         int z2Offset = z2 - 1;
 
         int i = 0;
-        string p = prefabSet.outerWallPatterns.GetRandomElement();
+        string pattern = prefabSet.outerWallPatterns.GetRandomElement();
 
         for (; z1Offset <= z2Offset; z1Offset++, z2Offset--)
         {
-            char character = p[i];
+            char character = pattern[i];
             int index = character - 'A';
 
             // Get the prefab
@@ -375,7 +375,7 @@ public class Building : MonoBehaviour
             }
 
             // Roll back to beginning of pattern if we have deviated and the end (blank space)
-            if (i >= p.Length)
+            if (i >= pattern.Length)
             {
                 i = 0;
             }
@@ -388,11 +388,11 @@ public class Building : MonoBehaviour
         int x2Offset = x2 - 1;
 
         int i = 0;
-        string p = prefabSet.outerWallPatterns.GetRandomElement();
+        string pattern = prefabSet.outerWallPatterns.GetRandomElement();
 
         for (; x1Offset <= x2Offset; x1Offset++, x2Offset--)
         {
-            char character = p[i];
+            char character = pattern[i];
             int index = character - 'A';
 
             // Get the prefab
@@ -415,7 +415,7 @@ public class Building : MonoBehaviour
             }
 
             // Roll back to beginning of pattern if we have deviated and the end (blank space)
-            if (i >= p.Length)
+            if (i >= pattern.Length)
             {
                 i = 0;
             }

@@ -55,7 +55,7 @@ public class BuildingFactory : MonoBehaviour
 
             Vector3 maxSize = buildingComponent.GetMaxSize();
 
-            Vector3 p = new Vector3(0.0f, maxSize.y * 0.5f, 0.0f);
+            Vector3 centerOffset = new Vector3(0.0f, maxSize.y * 0.5f, 0.0f);
             Vector3 position = Vector3.zero;
             // decide where to place it, not overlapping with previous buildings
             if (i > 0)
@@ -65,7 +65,7 @@ public class BuildingFactory : MonoBehaviour
                 {
                     var pos = Random.insideUnitCircle * levelRadius;
                     position = i >= numBuildings ? new Vector3(0, -40, 0) : new Vector3(pos.x, 0, pos.y);
-                    Bounds b = new Bounds(position + p, maxSize);
+                    Bounds b = new Bounds(position + centerOffset, maxSize);
 
                     validPosition = true;
                     foreach (Bounds bound in buildingBounds)
@@ -85,7 +85,7 @@ public class BuildingFactory : MonoBehaviour
             }
             else
             {
-                Bounds startingBounds = new Bounds(position + p, maxSize);
+                Bounds startingBounds = new Bounds(position + centerOffset, maxSize);
                 buildingBounds.Add(startingBounds);
             }
 

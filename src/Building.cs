@@ -464,7 +464,7 @@ public class Building : MonoBehaviour
         go.transform.parent = gameObject.transform;
         go.layer = gameObject.layer;
 
-        mr.renderer.material = material;
+        mr.material = material;
         mf.mesh = mesh;
         mc.sharedMesh = mesh;
 

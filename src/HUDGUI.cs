@@ -58,8 +58,8 @@ public class HUDGUI : MonoBehaviour
 		GUI.matrix = Matrix4x4.TRS(new Vector3(Screen.width / 2, Screen.height / 2, 0), Quaternion.identity, new Vector3(guiScale, guiScale, 1f));
 	
 		Vector2 point = new Vector2(
-			(float)(-Screen.width / (float)Screen.height * 500),
-			(float) (500)
+			-Screen.width / (float)Screen.height * 500,
+			500
 		);
 		
 		// Skin

@@ -38,9 +38,7 @@ public class InputManager : MonoBehaviour {
 		float vertical = Input.GetAxis ("Vertical");
 		float elevate = Input.GetAxis ("Elevate");
 		
-		Vector3 movement = new Vector3(horizontal, elevate, vertical);
-		
-		return movement;
+		return new Vector3(horizontal, elevate, vertical);
 	}
 		
 	void ApplyCameraMovement ()

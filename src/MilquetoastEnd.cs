@@ -68,8 +68,7 @@ public class MilquetoastEnd : MonoBehaviour
 			
 			if (!splash1Spawned)
 			{
-				Vector3 subPos = submarine.transform.position;
-				if (subPos.y > 455.8f)
+				if (submarine.transform.position.y > 455.8f)
 				{
 					Instantiate (splashPrefab, submarine.transform.position + new Vector3(-5, 5, 0), Quaternion.Euler(270, 0, 45));
 					splash1Spawned = true;

@@ -109,7 +109,7 @@ public class Player : MonoBehaviour
 			direction.y += movement.y;
 			
 			
-			Vector3 force = (direction) * walkAcceleration;
+			Vector3 force = direction * walkAcceleration;
 			
 			rigidbody.AddForce(force, ForceMode.Acceleration);
 			
